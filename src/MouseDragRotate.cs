@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class MouseDragRotate : MonoBehaviour
+{
+    public float speed = 0.2f;
+
+    /// <summary>
+    /// Every touch that hits a collider spins it about y by horizontal drag times speed. For
+    /// example, a 10 px drag turns it −2 degrees, and several touches on one object add up.
+    /// </summary>
+    void FixedUpdate()
+    {
+        foreach (Touch touch in Input.touches)
+        {
+            Ray ray = Camera.main.ScreenPointToRay(touch.position);
+            RaycastHit hit;
+            if (Physics.Raycast(ray, out hit))
+            {
+                Vector3 mousedelta = touch.deltaPosition;
+                hit.transform.Rotate(new Vector3(0, -mousedelta.x * speed, 0));
+            }
+        }
+    }
+}

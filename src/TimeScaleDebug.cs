@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TimeScaleDebug : MonoBehaviour {
+    [SerializeField] private TMPro.TextMeshProUGUI TextField;
+
+    void LateUpdate () {
+        TextField.text = Time.timeScale.ToString();
+	}
+}
