@@ -44,6 +44,8 @@ public class MenuGUI : MonoBehaviour
     void FixedUpdate()
     {
         chickenName.text = playerInformation.characterClass.availableChikens[selectedCharacter.GetIndex()].charName;
+        gold.text = Player.Instance.Gold.ToString();
+        silver.text = Player.Instance.Silver.ToString();
 
         LeagueIcon.sprite = Settings.Instance.LeagueInfo[Player.Instance.League].Icon;
     }
