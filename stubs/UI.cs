@@ -30,23 +30,18 @@ namespace UnityEngine.UI
         public string text = "";
     }
 
-    public class Dropdown : Behaviour
+    /// <summary>A widget whose value raises onValueChanged when it changes.</summary>
+    public class ValueWidget<T> : Behaviour
     {
-        public class OptionData
-        {
-            public string text;
-        }
+        private T _value;
+        public UnityEvent<T> onValueChanged = new UnityEvent<T>();
 
-        private int _value;
-        public List<OptionData> options = new List<OptionData>();
-        public UnityEvent<int> onValueChanged = new UnityEvent<int>();
-
-        public int value
+        protected T Value
         {
             get => _value;
             set
             {
-                if (_value != value)
+                if (!Equals(_value, value))
                 {
                     _value = value;
                     onValueChanged.Invoke(value);
@@ -55,23 +50,20 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : Behaviour
+    public class Dropdown : ValueWidget<int>
     {
-        private bool _isOn;
-        public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
-
-        public bool isOn
+        public class OptionData
         {
-            get => _isOn;
-            set
-            {
-                if (_isOn != value)
-                {
-                    _isOn = value;
-                    onValueChanged.Invoke(value);
-                }
-            }
+            public string text;
         }
+
+        public List<OptionData> options = new List<OptionData>();
+        public int value { get => Value; set => Value = value; }
+    }
+
+    public class Toggle : ValueWidget<bool>
+    {
+        public bool isOn { get => Value; set => Value = value; }
     }
 
     public class ScrollRect : Behaviour

@@ -23,6 +23,9 @@ public class MatchTests : GameTest
         Assert.True(chicken.transform.position.x > 0);
         Assert.Equal(-start.x, camera.forward.x, 3);
         Assert.InRange(chicken.Score, 2f, 2.5f);
+        Do("hold", "wait 3", "release");
+        Assert.Equal(-1, chicken.transform.forward.x, 3);
+        Assert.InRange(chicken.Score, 3f, 3.5f);
     }
 
     [Fact]

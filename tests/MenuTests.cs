@@ -110,11 +110,13 @@ public class MenuTests : GameTest
         ShopUI.Instance.onPurchaseFailed.AddListener((product, reason) => failed++);
         Buy("50 gold");
         Assert.Equal((1, 5), (failed, Player.Instance.Gold));
+        ShopUI.Instance.onPurchaseComplete.Invoke(UnityEngine.Purchasing.CodelessIAPStoreListener.Instance.GetProduct("gold_pack"));
+        Assert.Equal(55, Player.Instance.Gold);
         Buy("Unlock the Duck");
         Assert.Equal(150, Player.Instance.Silver);
         Assert.Contains(2, Player.Instance.OwnedSkins);
         Assert.False(Item("Unlock the Duck").gameObject.activeSelf);
         Buy("New chickens");
-        Assert.Equal((150, 5), (Player.Instance.Silver, Player.Instance.Gold));
+        Assert.Equal((150, 55), (Player.Instance.Silver, Player.Instance.Gold));
     }
 }

@@ -214,7 +214,6 @@ namespace UnityEngine
 
         /// <summary>Setting it keeps the world position and rotation.</summary>
         public Transform parent { get => _parent; set => SetParent(value); }
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         public void SetParent(Transform parent, bool worldPositionStays = true)
