@@ -99,7 +99,7 @@ public static class Scenes
         var options = new List<Dropdown.OptionData> { new Dropdown.OptionData { text = "chicken" }, new Dropdown.OptionData { text = "cat" } };
         var score2X = MakeButton("Score2X", gameOver);
         var money2X = MakeButton("Money2X", gameOver);
-        var ui = Add<UiController>(canvas, "_positionText", Label<Text>("Position", canvas), "_aliveText", Label<Text>("Alive", canvas),
+        var ui = Add<UiController>(canvas, "_positionText", Label<Text>("Alive", canvas), "_aliveText", Label<Text>("Place", canvas),
             "_roadsText", Label<Text>("Roads", canvas), "_deadText", Label<Text>("DeadText", deadPanel),
             "_LogText", Label<TextMeshProUGUI>("Log", canvas), "_deadPanel", deadPanel, "_startNextButton", MakeButton("Next", gameOver),
             "ExitButton", MakeButton("Exit", gameOver), "_settingsButton", MakeButton("Settings", canvas),

@@ -65,10 +65,10 @@ public class MatchTests : GameTest
     public void HudFollowsAliveChickensPlaceAndRoads()
     {
         LoadQuietMatch();
-        Assert.Equal(("Alive: 10/10", "Place: 1", "Roads crossed: 0"), (Text("Position"), Text("Alive"), Text("Roads")));
+        Assert.Equal(("Alive: 10/10", "Place: 1", "Roads crossed: 0"), (Text("Alive"), Text("Place"), Text("Roads")));
         HitByCar(Bots[8], 2.4f);
         Do("wait 1");
-        Assert.Equal(("Alive: 9/10", "Place: 9"), (Text("Position"), Text("Alive")));
+        Assert.Equal(("Alive: 9/10", "Place: 9"), (Text("Alive"), Text("Place")));
         Do("hold", "wait 1.8", "release");
         Assert.Equal("Roads crossed: 1", Text("Roads"));
     }
@@ -132,7 +132,7 @@ public class MatchTests : GameTest
         HitByCar(PlayerChicken);
         Assert.Contains($"MatchStart match={played + 1}", Logged("wait 8", "click Next", "wait 0.1"));
         Assert.Equal(played + 1, Player.Instance.MatchesPlayed);
-        Assert.Equal("Alive: 10/10", Text("Position"));
+        Assert.Equal("Alive: 10/10", Text("Alive"));
         HitByCar(PlayerChicken);
         Do("wait 8", "click Exit");
         Assert.NotNull(GameObject.Find("CharactersList"));
