@@ -44,10 +44,7 @@ namespace UnityEngine.SceneManagement
             Loop.loading = false;
             foreach (var go in GameObject.all.Where(g => g.transform.parent == null).ToList())
             {
-                if (go.activeSelf)
-                {
-                    Loop.Wake(go);
-                }
+                Loop.Wake(go);
             }
         }
     }

@@ -88,18 +88,10 @@ namespace UnityEngine
             }
         }
 
-        public static void Destroy(Object obj)
+        public static void Destroy(GameObject obj)
         {
-            if (obj is GameObject go)
-            {
-                go.transform.SetParent(null, false);
-                go.DestroyTree();
-            }
-            else if (obj is Component component)
-            {
-                component.gameObject.components.Remove(component);
-                Loop.Destroyed(component);
-            }
+            obj.transform.SetParent(null, false);
+            obj.DestroyTree();
         }
     }
 
@@ -125,6 +117,9 @@ namespace UnityEngine
             components.Add(component);
             return component;
         }
+
+        /// <summary>The components of type T on active objects.</summary>
+        internal static IEnumerable<T> Active<T>() => all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>());
 
         /// <summary>Active objects only.</summary>
         public static GameObject Find(string name) => all.FirstOrDefault(g => g.name == name && g.activeInHierarchy);

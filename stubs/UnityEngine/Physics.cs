@@ -42,7 +42,7 @@ namespace UnityEngine
         private static HashSet<(BoxCollider, BoxCollider)> _touching = new HashSet<(BoxCollider, BoxCollider)>();
 
         private static List<BoxCollider> Colliders() =>
-            GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<BoxCollider>()).Where(c => c.enabled).ToList();
+            GameObject.Active<BoxCollider>().Where(c => c.enabled).ToList();
 
         /// <summary>After each fixed step: OnCollisionEnter for each pair of boxes that has begun to overlap.</summary>
         internal static void Step()
@@ -101,7 +101,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         /// <summary>The first enabled camera on an active object.</summary>
-        public static Camera main => GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Camera>()).FirstOrDefault(c => c.enabled);
+        public static Camera main => GameObject.Active<Camera>().FirstOrDefault(c => c.enabled);
 
         /// <summary>A ray along the camera's forward axis from its position moved 0.01 unit per pixel.</summary>
         public Ray ScreenPointToRay(Vector3 position) => new Ray
