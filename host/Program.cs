@@ -46,11 +46,7 @@ public static class Program
                 case "touch":
                     var p = words.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
                     Input.touches = new[] { new Touch { position = new Vector2(p[0], p[1]), deltaPosition = new Vector2(p[2], 0) } };
-                    // The touch lasts until a physics step has seen it.
-                    for (var fixedTime = Time.fixedTime; Time.fixedTime == fixedTime;)
-                    {
-                        Loop.Frame(FrameTime);
-                    }
+                    Loop.Frame(FrameTime);
                     Input.touches = new Touch[0];
                     return "";
                 case "wait":

@@ -8,7 +8,7 @@ public class MouseDragRotate : MonoBehaviour
     /// Every touch that hits a collider spins it about y by horizontal drag times speed. For
     /// example, a 10 px drag turns it −2 degrees, and several touches on one object add up.
     /// </summary>
-    void FixedUpdate()
+    void Update()
     {
         foreach (Touch touch in Input.touches)
         {
