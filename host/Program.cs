@@ -41,6 +41,7 @@ public static class Program
                 case "type": Find(words[1]).GetComponent<InputField>().text = Rest(2); break;
                 case "select": Find(words[1]).GetComponent<Dropdown>().value = int.Parse(words[2]); break;
                 case "toggle": Find(words[1]).GetComponent<Toggle>().isOn = words[2] == "on"; break;
+                case "watch": case "skip": AdModule.Instance.Close(words[0] == "watch"); break;
                 case "hold": Input.mouseButton = true; break;
                 case "release": Input.mouseButton = false; break;
                 case "touch":

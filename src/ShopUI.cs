@@ -95,7 +95,7 @@ public class ShopUI : IAPListener {
                 break;
             }
             case ShopPrice.Type.Advertising: {
-                ApplyReward(info);
+                // IsShopItemAvailable has shown the video; the reward comes once it is watched
                 break;
             }
         }
@@ -131,7 +131,7 @@ public class ShopUI : IAPListener {
             case ShopPrice.Type.Silver: return Player.Instance.Silver >= info.price.intValue;
             case ShopPrice.Type.Gold: return Player.Instance.Gold >= info.price.intValue;
             case ShopPrice.Type.Advertising: {
-                AdModule.Instance.ShowRewardBasedVideo();
+                AdModule.Instance.ShowRewardBasedVideo(() => ApplyReward(info));
                 return true;
             }
             default: throw new ArgumentOutOfRangeException();

@@ -199,11 +199,12 @@ public class UiController : MonoBehaviour
     }
 
     private void ShowADsPressed() {
-        AdModule.Instance.ShowRewardBasedVideo();
+        AdModule.Instance.ShowRewardBasedVideo(() => {
+            Player.Instance.Score += _scoreBenefit;
+            Player.Instance.Silver += _moneyBenefit;
+        });
         Score2XButton.gameObject.SetActive(false);
         Money2XButton.gameObject.SetActive(false);
-        Player.Instance.Score += _scoreBenefit;
-        Player.Instance.Silver += _moneyBenefit;
     }
 
     private void SetDeadText(string text = "") {   

@@ -112,13 +112,15 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void DoublingPlaysTheVideoAndPaysTheMatchAgain()
+    public void DoublingPlaysTheVideoAndPaysTheMatchAgainOnceItIsWatched()
     {
         LoadQuietMatch();
         HitByCar(PlayerChicken);
         Do("wait 8");
         Assert.Equal((90, 118), (Player.Instance.Score, Player.Instance.Silver));
         Assert.Contains("rewarded video shown", Logged("click Money2X"));
+        Assert.Equal((90, 118), (Player.Instance.Score, Player.Instance.Silver));
+        Do("watch");
         Assert.Equal((180, 136), (Player.Instance.Score, Player.Instance.Silver));
         Assert.Null(GameObject.Find("Score2X"));
         Assert.Null(GameObject.Find("Money2X"));

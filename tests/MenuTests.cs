@@ -104,6 +104,8 @@ public class MenuTests : GameTest
         Buy("5 gold");
         Assert.Equal((300, 5), (Player.Instance.Silver, Player.Instance.Gold));
         Assert.Contains("rewarded video shown", Buy("Watch a video: 50 silver"));
+        Assert.Equal(300, Player.Instance.Silver);
+        Do("watch");
         Assert.Equal(350, Player.Instance.Silver);
         Assert.False(Item("Watch a video: 50 silver").gameObject.activeSelf);
         var failed = 0;
