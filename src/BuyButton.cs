@@ -30,7 +30,7 @@ public class BuyButton : MonoBehaviour
     void Awake()
     {
         // Needs a "CharactersList" object carrying CharacterSelection.
-        GameObject container = GameObject.Find("CharactersList") as GameObject;
+        GameObject container = GameObject.Find("CharactersList");
         selectedCharacter = container.GetComponent(typeof(CharacterSelection)) as CharacterSelection;
 
         buttonState = ButtonState.availableForPurchase;

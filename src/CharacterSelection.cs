@@ -18,12 +18,12 @@ public class CharacterSelection : MonoBehaviour
 
         characterList = new GameObject[playerInformation.characterClass.availableChikens.Count];
 
-        GameObject container = GameObject.Find("Character_Container") as GameObject;
+        GameObject container = GameObject.Find("Character_Container");
 
         _pickCharacter = GameObject.Find("PickCharacter").GetComponent<PickCharacter>();
 
         buyButton = container.GetComponent(typeof(BuyButton)) as BuyButton;
-        GameObject canvas = GameObject.Find("Canvas") as GameObject;
+        GameObject canvas = GameObject.Find("Canvas");
         gUI = canvas.GetComponent(typeof(MenuGUI)) as MenuGUI;
 
         for (int i = 0; i < playerInformation.characterClass.availableChikens.Count; i++)

@@ -20,7 +20,7 @@ public class MenuGUI : MonoBehaviour
         AdModule.Instance.RequestInterstitial();
         AdModule.Instance.RequestRewardBasedVideo();
         
-        GameObject container = GameObject.Find("CharactersList") as GameObject;
+        GameObject container = GameObject.Find("CharactersList");
         selectedCharacter = container.GetComponent(typeof(CharacterSelection)) as CharacterSelection;
 
         playerName.text = Player.Instance.Name;

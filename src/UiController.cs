@@ -119,7 +119,7 @@ public class UiController : MonoBehaviour
 
         for (float t = 0; t <= 1; t += 0.05f)
         {
-            int plus = (int)(score * t / 1f);
+            int plus = (int)(score * t);
             FinalScore.text = "<color=#A2A2A2>SCORE: <color=#FFFFFF><b>" + (score - plus) + "</b><color=#A2A2A2>";
             TotalScore.text = "<color=#A2A2A2>TOTAL SCORE: <color=#FFFFFF><b>" + (totalScore + plus) + "</b><color=#A2A2A2>";
             yield return new WaitForSecondsRealtime(0.05f);
