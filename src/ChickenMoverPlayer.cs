@@ -21,8 +21,7 @@ public class ChickenMoverPlayer : ChickenMover
     /// </summary>
     public override void OnControl()
     {
-        bool mouseDown = Input.GetMouseButton(0);
-        if (mouseDown)
+        if (Input.GetMouseButton(0))
         {
             MoveForward();
         }

@@ -16,8 +16,7 @@ public class MouseDragRotate : MonoBehaviour
             RaycastHit hit;
             if (Physics.Raycast(ray, out hit))
             {
-                Vector3 mousedelta = touch.deltaPosition;
-                hit.transform.Rotate(new Vector3(0, -mousedelta.x * speed, 0));
+                hit.transform.Rotate(new Vector3(0, -touch.deltaPosition.x * speed, 0));
             }
         }
     }
