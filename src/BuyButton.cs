@@ -114,10 +114,10 @@ public class BuyButton : MonoBehaviour
             return;
         }
         Player.Instance.Silver -= price;
-        var index = Player.Instance.OwnedSkins;
-        index.Add(selectedCharacter.GetIndex());
+        var ownedSkins = Player.Instance.OwnedSkins;
+        ownedSkins.Add(selectedCharacter.GetIndex());
         // Assigns the list back so Player's setter sees the added skin.
-        Player.Instance.OwnedSkins = index;
+        Player.Instance.OwnedSkins = ownedSkins;
         buttonState = ButtonState.purchased;
         SetButtonState();
 
