@@ -30,7 +30,7 @@ public class CharacterSelection : MonoBehaviour
         {
             var character = Instantiate(playerInformation.characterClass.availableChikens[i].chikenPrefab, this.transform.position, this.transform.rotation);
             character.transform.parent = gameObject.transform;
-            character.transform.localScale = new Vector3(1, 1, 1);
+            character.transform.localScale = Vector3.one;
             // charID is set to the list position. That is why ownership checks by charID here
             // agree with BuyButton storing the index.
             playerInformation.characterClass.availableChikens[i].charID = i;
