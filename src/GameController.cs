@@ -56,8 +56,7 @@ public class GameController : MonoBehaviour
         }
         foreach (var chicken in _chickens)
         {
-            var mover = chicken;
-            mover.OnCarCollision = () => OnCarCollision(mover);
+            chicken.OnCarCollision = () => OnCarCollision(chicken);
         }
     }
 
